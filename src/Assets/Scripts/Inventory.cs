@@ -91,7 +91,7 @@ public class Inventory : MonoBehaviour
     {
         WeaponCount = new int[GameControl.WeaponList.Length];
 
-        if (GameControl.gameMode == GameControl.GameMode.game)
+        if (GameControl.gameMode == GameControl.GameModes.FiringRange)
         {
             for (int i = 0; i < WeaponCount.GetLength(0); i++)
             {

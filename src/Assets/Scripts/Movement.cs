@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using static UnityEngine.UI.Image;
-using Photon.Pun;
-using PlayerSelection;
 using static GameControl;
 
 [System.Serializable]

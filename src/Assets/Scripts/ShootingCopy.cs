@@ -1,5 +1,3 @@
-using Photon.Pun;
-using PlayerSelection;
 using System.Collections;
 using UnityEngine;
 
@@ -203,13 +201,13 @@ public class Shooting : MonoBehaviour
                 if (GameControl.WeaponList[weapon].name == "Custom Weapon")
                 {
                     projectilePhysical.GetComponent<WeaponBasic>().damage = Mathf.RoundToInt(GetComponent<CustomWeaponCreation>().damage * tank.damageMod);
-                    projectilePhysical.GetComponent<Rigidbody>().AddRelativeForce(projectilePhysical.transform.forward * GetComponent<CustomWeaponCreation>().speed * tank.power, ForceMode.VelocityChange);
+                    projectilePhysical.GetComponent<Rigidbody>().AddForce(projectilePhysical.transform.forward * GetComponent<CustomWeaponCreation>().speed * tank.power, ForceMode.VelocityChange);
                     projectilePhysical.GetComponent<WeaponBasic>().speed = GetComponent<CustomWeaponCreation>().speed * power;
                 }
                 else
                 {
                     projectilePhysical.GetComponent<WeaponBasic>().damage = Mathf.RoundToInt(projectilePhysical.GetComponent<WeaponBasic>().damage * tank.damageMod);
-                    projectilePhysical.GetComponent<Rigidbody>().AddRelativeForce(projectilePhysical.transform.forward * projectile.GetComponent<WeaponBasic>().speed * tank.power, ForceMode.VelocityChange);
+                    projectilePhysical.GetComponent<Rigidbody>().AddForce(projectilePhysical.transform.forward * projectile.GetComponent<WeaponBasic>().speed * tank.power, ForceMode.VelocityChange);
                     projectilePhysical.GetComponent<WeaponBasic>().speed = projectilePhysical.GetComponent<WeaponBasic>().speed * power;
                 }
             }

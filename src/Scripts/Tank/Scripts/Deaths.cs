@@ -118,7 +118,7 @@ public class Deaths : MonoBehaviour
         tank.turretObject.GetComponent<Rigidbody>().AddRelativeForce(transform.up * Random.Range(10, 20), ForceMode.VelocityChange);
         tank.turretObject.GetComponent<Rigidbody>().AddRelativeTorque(transform.up * Random.Range(-15, 15), ForceMode.VelocityChange);
         tank.turretObject.GetComponent<Rigidbody>().AddRelativeTorque(transform.right * Random.Range(-15, 15), ForceMode.VelocityChange);
-        if (tank.turret == Initialization.TurretParts.standard)
+        if (tank.turret == Initialization.TurretParts.closed)
         {
             tank.turretObject.GetComponent<Rigidbody>().mass = 300;
             return;

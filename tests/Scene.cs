@@ -1,0 +1,50 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Every test starts from the firing range that the example builds, on one engine state.
+public abstract class Scene
+{
+	protected Initialization player;
+
+	protected Scene()
+	{
+		Fresh();
+		Build();
+	}
+
+	protected static void Fresh()
+	{
+		Engine.Reset();
+		GameControl.gc = null;
+		GameControl.tankList.Clear();
+		GameControl.friendlyFire = false;
+	}
+
+	protected void Build()
+	{
+		FiringRange.Build();
+		player = FiringRange.Player;
+		Engine.Run(1);
+	}
+
+	protected static void Hold(KeyCode key, int frames)
+	{
+		Input.SetKey(key, true);
+		Engine.Run(frames);
+		Input.SetKey(key, false);
+	}
+
+	protected static string Text(GameObject o) => o.GetComponent<TMP_Text>().text;
+
+	protected static Initialization Spawn(int seed)
+	{
+		Random.InitState(seed);
+		GameControl.gc.SpawnTonk();
+		Engine.Run(1);
+		return GameControl.tankList.Last();
+	}
+}
