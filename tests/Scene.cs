@@ -38,6 +38,22 @@ public abstract class Scene
 		Input.SetKey(key, false);
 	}
 
+	protected static T[] All<T>() => Engine.objects.Where(o => o.inScene).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+
+	protected void Reload()
+	{
+		while (player.reloadTime > 0) Engine.Run(1);
+		Engine.Run(1);
+	}
+
+	protected static void Fire(int chargeFrames)
+	{
+		Input.SetMouseButton(0, true);
+		Engine.Run(chargeFrames);
+		Input.SetMouseButton(0, false);
+		Engine.Run(1);
+	}
+
 	protected static string Text(GameObject o) => o.GetComponent<TMP_Text>().text;
 
 	protected static Initialization Spawn(int seed)
