@@ -17,9 +17,14 @@ public static class FiringRange
 	// The scene: weapons under Resources "Weapons", terrain, settings, GameControl and the player's tank.
 	public static void Build()
 	{
-		Resources.Add("Weapons", Weapon("Cannon", 60, 3));
+		GameObject cannon = Weapon("Cannon", 60, 3);
+		WeaponBasic custom = Weapon("Custom Weapon", 10, 1).GetComponent<WeaponBasic>();
+		custom.splitObjects.Add(cannon);
+		custom.apexShootSplitObjects.Add(cannon);
+		custom.instantiateObject = Prefab("Crater");
+		Resources.Add("Weapons", cannon);
 		Resources.Add("Weapons", Weapon("Scatter", 15, 2, 5));
-		Resources.Add("Weapons", Weapon("Custom Weapon", 10, 1));
+		Resources.Add("Weapons", custom.gameObject);
 		Tonk = BuildTonk();
 		new GameObject("Terrain").AddComponent<TerrainCollider>();
 		new GameObject("Preference Settings").AddComponent<PreferenceSettings>();

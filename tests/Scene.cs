@@ -38,12 +38,19 @@ public abstract class Scene
 		Input.SetKey(key, false);
 	}
 
-	protected static T[] All<T>() => Engine.objects.Where(o => o.inScene).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+	protected static T[] All<T>() => Engine.objects.Where(o => o.inScene && o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
 
 	protected void Reload()
 	{
-		while (player.reloadTime > 0) Engine.Run(1);
-		Engine.Run(1);
+		player.reloadTime = 0;
+		Engine.Run(2);
+	}
+
+	protected static int RunUntil(System.Func<bool> condition)
+	{
+		int frames = 0;
+		for (; !condition() && frames < 600; frames++) Engine.Run(1);
+		return frames;
 	}
 
 	protected static void Fire(int chargeFrames)
@@ -55,6 +62,14 @@ public abstract class Scene
 	}
 
 	protected static string Text(GameObject o) => o.GetComponent<TMP_Text>().text;
+
+	protected static Initialization Tank(Vector3 at, bool friendly = false)
+	{
+		Initialization tank = Object.Instantiate(FiringRange.Tonk, at, Quaternion.identity).GetComponent<Initialization>();
+		(tank.name, tank.isPlayer, tank.isFriendly) = ("Tonk", false, friendly);
+		Engine.Run(1);
+		return tank;
+	}
 
 	protected static Initialization Spawn(int seed)
 	{

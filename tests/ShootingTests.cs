@@ -71,7 +71,7 @@ public class ShootingTests : Scene
 		Assert.Equal((1, 0), (inventory.WeaponCount[0], Gun.weapon));
 
 		Reload();
-		Random.InitState(1);
+		Random.InitState(2);
 		Fire(70);
 		Assert.Equal(new[] { 0, -1, -1 }, inventory.WeaponCount);
 		Assert.Equal(next, Gun.weapon);

@@ -48,8 +48,11 @@ namespace UnityEngine
 			return Wake(copy, result);
 		}
 
-		// Takes effect at the end of the frame.
-		public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
+		// Takes effect at the end of the frame; null is let be.
+		public static void Destroy(Object obj)
+		{
+			if (obj is not null) Engine.destroyQueue.Add(obj);
+		}
 
 		public static T FindObjectOfType<T>() where T : Object
 		{

@@ -13,6 +13,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float mass = 1;
+		[NonSerialized] internal Vector3? settled;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
 
@@ -183,7 +184,9 @@ namespace UnityEngine
 					t.rotation = Quaternion.AngleAxis(body.angularVelocity.magnitude * Mathf.Rad2Deg * dt, body.angularVelocity) * t.rotation;
 				}
 
+				// A body that a script moved since the last step meets what it now overlaps; a new one does not.
 				Vector3 from = t.position, step = body.velocity * dt, to = from + step;
+				bool moved = body.settled.HasValue && body.settled.Value != from;
 				Collider own = body.gameObject.components.OfType<Collider>().FirstOrDefault(c => c.enabled && !(c is WheelCollider));
 				if (own != null)
 				{
@@ -193,6 +196,7 @@ namespace UnityEngine
 					{
 						if (other is TerrainCollider || other.transform.root == t.root || ignored.Contains((own, other))) continue;
 						float at = Sweep(from, step, other.transform.position, own.radius + other.radius);
+						if (moved && Vector3.Distance(from, other.transform.position) <= own.radius + other.radius) at = 0;
 						if (at >= 0 && at <= first)
 						{
 							first = at;
@@ -215,6 +219,7 @@ namespace UnityEngine
 					}
 				}
 				t.position = to;
+				body.settled = to;
 			}
 
 			foreach ((Collider body, Collider other) pair in contacts.ToArray())

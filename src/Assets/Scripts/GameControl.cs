@@ -81,7 +81,7 @@ public class GameControl : MonoBehaviour
         int armorDamage;
         if (target.armorBlock > 0 && target.armor > 0)
         {
-            armorDamage = Mathf.RoundToInt(damageDealt * target.armorBlock);
+            armorDamage = Mathf.RoundToInt(damageDealt * (1 - target.armorBlock));
             target.armor -= Mathf.RoundToInt(damageDealt);
             if (target.armor < 0) { target.armor = 0; }
         }
