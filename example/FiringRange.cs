@@ -108,8 +108,15 @@ public static class FiringRange
 
 		inventory.inventoryScreen = Child(root, "Inventory");
 		inventory.inventoryScreen.SetActive(false);
-		GameObject itemList = Child(Child(inventory.inventoryScreen, "Background"), "Item List", new Vector3(0, 110, 0));
+		GameObject background = Child(inventory.inventoryScreen, "Background");
+		GameObject itemList = Child(background, "Item List", new Vector3(0, 110, 0));
 		Set(scroll, "movingPart", itemList.transform);
+		foreach (string arrow in new[] { "Scroll Up", "Scroll Down" })
+		{
+			InventoryScroll arrowScroll = Child(background, arrow).AddComponent<InventoryScroll>();
+			arrowScroll.isTop = arrow == "Scroll Up";
+			Set(arrowScroll, "movingPart", itemList.transform);
+		}
 		GameObject tile = Prefab("Inventory Weapon");
 		InventoryWeapon tileScript = tile.AddComponent<InventoryWeapon>();
 		Set(tileScript, "weaponNameObject", Child(tile, "Name").AddComponent<TextMeshProUGUI>());
@@ -132,7 +139,9 @@ public static class FiringRange
 		movement.trackInfos = new List<WheelInfos> { Axle(root, "Track", "Wheels - Tracked/Wheels - ", false) };
 		movement.wheelInfos = new List<WheelInfos> { Axle(root, "Wheel", "Wheels - Bare/Wheels - Bare ", true) };
 
-		// Each input of the weapon creator is read through the component that its variable's type asks for.
+		// Each input of the weapon creator is read through the component that its variable's type asks for;
+		// the creator's inspector values: no lifetime, full gravity (gravityMod is a percentage).
+		(creator.lifeTime, creator.gravityMod) = (-1, 100);
 		GameObject form = Child(root, "Weapon Creator");
 		creator.pageNumberObject = Child(form, "Page Number").AddComponent<TextMeshProUGUI>();
 		foreach (FieldInfo f in typeof(CustomWeaponCreation).GetFields().Where(f => f.FieldType == typeof(GameObject)))
