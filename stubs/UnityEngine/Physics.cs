@@ -11,7 +11,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
+		internal Vector3 angularVelocity;
 		public float mass = 1;
 		[NonSerialized] internal Vector3? settled;
 
@@ -107,7 +107,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal const float touch = 0.01f;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static readonly List<(Collider body, Collider other)> contacts = new List<(Collider, Collider)>();
 
@@ -246,13 +246,12 @@ namespace UnityEngine
 		static void Tell(Collider a, Collider b, string message, Vector3 relativeVelocity)
 		{
 			if (!Engine.Live(a) || !Engine.Live(b)) return;
-			foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
+			foreach ((Collider self, Collider other, Vector3 velocity) in new[] { (a, b, relativeVelocity), (b, a, -relativeVelocity) })
 			{
-				Engine.Send(m, message, new Collision { gameObject = b.gameObject, relativeVelocity = relativeVelocity });
-			}
-			foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
-			{
-				Engine.Send(m, message, new Collision { gameObject = a.gameObject, relativeVelocity = -relativeVelocity });
+				foreach (MonoBehaviour m in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
+				{
+					Engine.Send(m, message, new Collision { gameObject = other.gameObject, relativeVelocity = velocity });
+				}
 			}
 		}
 	}
