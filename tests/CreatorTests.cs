@@ -75,7 +75,8 @@ public class CreatorTests : Scene
 	[Fact]
 	public void ACustomWeaponPickedInTheInventoryFliesWithTheCreatorsValues()
 	{
-		Initialization enemy = Tank(new Vector3(0, 0.5f, 30));
+		Initialization enemy = Tank(new Vector3(30, 0.5f, 0));
+		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		(Field<Slider>("damageInput").value, Field<Slider>("speedInput").value, Field<Slider>("explosionSizeInput").value, Field<Toggle>("proximityExplodeInput").isOn) = (33, 80, 4, true);
 		Creator.UpdateWeapon();
 		Hold(KeyCode.I, 1);

@@ -18,6 +18,7 @@ public class InterfaceTests : Scene
 		Assert.Equal(new[] { "420/500", "80 ~ 25%", "0 / 30tm", "Cannon", "x4" }, new[] { player.healthText, player.armorText, player.speedText, player.weaponName, player.weaponAmount }.Select(Text));
 		Assert.Equal(0.75f, player.reloadBar.GetComponent<Image>().fillAmount);
 		Assert.True(player.armorBar.GetComponent<Image>().enabled);
+		Assert.Equal(GameControl.WeaponList[0].GetComponent<WeaponBasic>().image, player.weaponImage.GetComponent<Image>().sprite);
 		Assert.Equal("500/500", Text(enemy.healthDisplayText));
 		Assert.False(enemy.armorDisplayBar.GetComponent<SpriteRenderer>().enabled);
 
@@ -30,11 +31,14 @@ public class InterfaceTests : Scene
 	[Fact]
 	public void EscapePausesAndResumeGameResumes()
 	{
+		Reload();
 		Input.SetMouseButton(1, true);
-		Engine.Run(1);
+		Input.SetMouseButton(0, true);
+		Engine.Run(10);
 		Input.SetMouseButton(1, false);
 		Hold(KeyCode.Escape, 1);
 		Assert.True(player.paused && player.transform.Find("Escape Menu").gameObject.activeSelf);
+		Assert.Equal(0, player.GetComponent<Shooting>().power);
 		Assert.False(player.barrelObject.GetComponent<BarrelRotation>().isAiming);
 		Assert.Equal(CursorLockMode.None, Cursor.lockState);
 
@@ -50,14 +54,15 @@ public class InterfaceTests : Scene
 		Assert.Equal((5f, 1f, "Press and Click", "Alphabetical", "Space"), (PlayerPrefs.GetFloat("sensitivity"), PlayerPrefs.GetFloat("sensitivityScoped"), PlayerPrefs.GetString("Inventory Preference"), PlayerPrefs.GetString("AutoWeaponSelect"), PlayerPrefs.GetString("handBrakeKey")));
 
 		PlayerPrefs.SetFloat("sensitivity", 2);
+		SceneManager.loadedScene = null;
 		PreferenceSettings settings = new GameObject().AddComponent<PreferenceSettings>();
 		Engine.Run(1);
 		Assert.Equal("Didn't reset variables - already launched before", Debug.logs.Last());
-		Assert.Equal(2, PlayerPrefs.GetFloat("sensitivity"));
+		Assert.Equal((2f, null), (PlayerPrefs.GetFloat("sensitivity"), SceneManager.loadedScene));
 
 		settings.forceResetVariables = true;
 		Engine.Run(1);
-		Assert.Equal((5f, "Reset variables - force reset"), (PlayerPrefs.GetFloat("sensitivity"), Debug.logs.Last()));
+		Assert.Equal((5f, "Main Menu", "Reset variables - force reset"), (PlayerPrefs.GetFloat("sensitivity"), SceneManager.loadedScene, Debug.logs.Last()));
 	}
 
 	[Fact]

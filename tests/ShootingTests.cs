@@ -18,6 +18,7 @@ public class ShootingTests : Scene
 	public void PowerChargesWhileHeldAndTheReleaseFiresTheWeapon()
 	{
 		Reload();
+		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		player.damageMod = 2;
 		Input.SetMouseButton(0, true);
 		Engine.Run(30);
@@ -45,6 +46,7 @@ public class ShootingTests : Scene
 		Reload();
 		Fire(70);
 		Assert.Equal(5, All<WeaponBasic>().Length);
+		Assert.Equal(5, All<WeaponBasic>().Select(w => w.transform.forward.x).Distinct().Count());
 		Engine.Run(1);
 		Assert.Equal(10, All<WeaponBasic>().Length);
 	}
