@@ -15,14 +15,6 @@ public class AimingTests : Scene
 		Engine.Run(frames);
 	}
 
-	static void Click(int button)
-	{
-		Input.SetMouseButton(button, true);
-		Engine.Run(1);
-		Input.SetMouseButton(button, false);
-		Engine.Run(1);
-	}
-
 	static void Scroll(float y)
 	{
 		Input.mouseScrollDelta = new Vector2(0, y);

@@ -56,9 +56,7 @@ public class DeathTests : Scene
 	[Fact]
 	public void TheDeadPlayerScopesOutAndCannotAim()
 	{
-		Input.SetMouseButton(1, true);
-		Engine.Run(1);
-		Input.SetMouseButton(1, false);
+		Click(1);
 		player.GetComponent<Deaths>().DamageTank(1000);
 
 		BarrelRotation barrel = player.barrelObject.GetComponent<BarrelRotation>();

@@ -38,7 +38,7 @@ public abstract class Scene
 		Input.SetKey(key, false);
 	}
 
-	protected static T[] All<T>() => Engine.objects.Where(o => o.inScene && o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+	protected static T[] All<T>() where T : Component => Engine.Live<T>().ToArray();
 
 	protected void Reload()
 	{
@@ -46,11 +46,17 @@ public abstract class Scene
 		Engine.Run(2);
 	}
 
-	protected static int RunUntil(System.Func<bool> condition)
+	protected static void RunUntil(System.Func<bool> condition)
 	{
-		int frames = 0;
-		for (; !condition() && frames < 600; frames++) Engine.Run(1);
-		return frames;
+		for (int frames = 0; !condition() && frames < 600; frames++) Engine.Run(1);
+	}
+
+	protected static void Click(int button)
+	{
+		Input.SetMouseButton(button, true);
+		Engine.Run(1);
+		Input.SetMouseButton(button, false);
+		Engine.Run(1);
 	}
 
 	protected static void Fire(int chargeFrames)
