@@ -21,6 +21,7 @@ public static class FiringRange
 		WeaponBasic custom = Weapon("Custom Weapon", 10, 1).GetComponent<WeaponBasic>();
 		custom.splitObjects.Add(cannon);
 		custom.apexShootSplitObjects.Add(cannon);
+		custom.apexShootSplitCount = 3;
 		custom.instantiateObject = Prefab("Crater");
 		Resources.Add("Weapons", cannon);
 		Resources.Add("Weapons", Weapon("Scatter", 15, 2, 5));
@@ -140,8 +141,8 @@ public static class FiringRange
 		movement.wheelInfos = new List<WheelInfos> { Axle(root, "Wheel", "Wheels - Bare/Wheels - Bare ", true) };
 
 		// Each input of the weapon creator is read through the component that its variable's type asks for;
-		// the creator's inspector values: no lifetime, full gravity (gravityMod is a percentage).
-		(creator.lifeTime, creator.gravityMod) = (-1, 100);
+		// the creator's inspector values: no lifetime, full gravity (gravityMod is a percentage), three projectiles a split.
+		(creator.lifeTime, creator.gravityMod, creator.splitNumber) = (-1, 100, 3);
 		GameObject form = Child(root, "Weapon Creator");
 		creator.pageNumberObject = Child(form, "Page Number").AddComponent<TextMeshProUGUI>();
 		foreach (FieldInfo f in typeof(CustomWeaponCreation).GetFields().Where(f => f.FieldType == typeof(GameObject)))
@@ -185,9 +186,11 @@ public static class FiringRange
 	static void BuildSettingsMenu()
 	{
 		GameObject menu = new GameObject("Settings Menu");
-		Set(Child(menu, "Auto Weapon Selection").AddComponent<AutoWeaponSelection>(), "text", Child(menu, "Auto Weapon Selection Text"));
-		Set(Child(menu, "Inventory Preference").AddComponent<InventoryPreferenceButtons>(), "text", Child(menu, "Inventory Preference Text"));
-		foreach (Component c in menu.transform.Cast<Transform>().Where(t => t.name.EndsWith("Text"))) c.gameObject.AddComponent<TextMeshProUGUI>();
+		// Each label starts with the untoggled setting's text, which the buttons' Start leaves as it is.
+		TextMeshProUGUI auto = Child(menu, "Auto Weapon Selection Text").AddComponent<TextMeshProUGUI>(), inventory = Child(menu, "Inventory Preference Text").AddComponent<TextMeshProUGUI>();
+		(auto.text, inventory.text) = ("Alphabetical", "Hold and Release");
+		Set(Child(menu, "Auto Weapon Selection").AddComponent<AutoWeaponSelection>(), "text", auto.gameObject);
+		Set(Child(menu, "Inventory Preference").AddComponent<InventoryPreferenceButtons>(), "text", inventory.gameObject);
 		GameObject slider = Child(menu, "Sensitivity Slider");
 		slider.AddComponent<Slider>().value = 5;
 		GameObject value = Child(slider, "Value");

@@ -91,5 +91,14 @@ public class CreatorTests : Scene
 		Assert.Equal(80 - Creator.recoil, shot.GetComponent<Rigidbody>().velocity.magnitude, 0);
 		Engine.Run(30);
 		Assert.Equal(467, enemy.healthCurrent);
+
+		// Split into the creator's number of the shooter's projectiles; the shell and its explosion go.
+		(Field<Toggle>("proximityExplodeInput").isOn, Field<Toggle>("onExplodeSplitInput").isOn) = (false, true);
+		Creator.UpdateWeapon();
+		Reload();
+		Fire(70);
+		RunUntil(() => All<WeaponBasic>().Length > 1);
+		Engine.Run(10);
+		Assert.Equal(Enumerable.Repeat(("Cannon(Clone)", player.gameObject), 3), All<WeaponBasic>().Select(w => (w.name, w.parentTank)));
 	}
 }

@@ -71,7 +71,7 @@ public class InterfaceTests : Scene
 		AutoWeaponSelection auto = Object.FindObjectOfType<AutoWeaponSelection>();
 		InventoryPreferenceButtons inventory = Object.FindObjectOfType<InventoryPreferenceButtons>();
 		GameObject autoText = auto.transform.parent.Find("Auto Weapon Selection Text").gameObject, inventoryText = auto.transform.parent.Find("Inventory Preference Text").gameObject;
-		Assert.Equal("Press and Click", Text(inventoryText));
+		Assert.Equal(("Alphabetical", "Press and Click"), (Text(autoText), Text(inventoryText)));
 
 		auto.ChangeSetting();
 		inventory.ChangeSetting();
@@ -88,6 +88,7 @@ public class InterfaceTests : Scene
 		PlayerPrefs.SetInt("Launched Before", 1);
 		PlayerPrefs.SetString("AutoWeaponSelect", "Random");
 		Build();
-		Assert.Equal("Random", Text(Object.FindObjectOfType<AutoWeaponSelection>().transform.parent.Find("Auto Weapon Selection Text").gameObject));
+		Transform menu = Object.FindObjectOfType<AutoWeaponSelection>().transform.parent;
+		Assert.Equal(("Random", "Hold and Release"), (Text(menu.Find("Auto Weapon Selection Text").gameObject), Text(menu.Find("Inventory Preference Text").gameObject)));
 	}
 }
