@@ -65,7 +65,7 @@ namespace UnityEngine
 		public float brakeTorque;
 		public float steerAngle;
 
-		public bool isGrounded => Physics.Terrains(this).Any(t => transform.position.y - radius <= t.transform.position.y + Physics.touch);
+		public bool isGrounded => Physics.Terrains(this).Any(t => Physics.Touching(this, t));
 
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)
 		{
@@ -106,7 +106,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		internal const float touch = 0.01f;
+		const float touch = 0.01f;
 		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static readonly List<(Collider body, Collider other)> contacts = new List<(Collider, Collider)>();
@@ -170,7 +170,7 @@ namespace UnityEngine
 				Transform t = body.transform;
 				body.velocity += gravity * dt;
 				float push = 0, brake = 0;
-				foreach (WheelCollider wheel in Engine.Live<WheelCollider>().Where(w => w.enabled && w.GetComponentInParent<Rigidbody>() == body && w.isGrounded))
+				foreach (WheelCollider wheel in Engine.Live<WheelCollider>().Where(w => w.GetComponentInParent<Rigidbody>() == body && w.isGrounded))
 				{
 					push += wheel.motorTorque / wheel.radius;
 					brake += wheel.brakeTorque / wheel.radius;
@@ -236,7 +236,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Touching(Collider a, Collider b)
+		internal static bool Touching(Collider a, Collider b)
 		{
 			if (!a || !b || !a.enabled || !b.enabled || !Engine.Live(a) || !Engine.Live(b)) return false;
 			if (b is TerrainCollider) return a.transform.position.y - a.radius <= b.transform.position.y + touch;
