@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -139,7 +140,7 @@ public class CustomWeaponCreation : MonoBehaviour
         }
 
         //Classes cannot both bounce and explode on bounce
-        if (explodeOnBounceInput.GetComponent<Toggle>().isOn == true)
+        if (explodeOnBounceInput.GetComponent<Toggle>().isOn == true && !explodeOnBounce)
         {
             onHitBounceInput.GetComponent<Toggle>().isOn = false;
         }
@@ -270,6 +271,9 @@ public class CustomWeaponCreation : MonoBehaviour
 	{
 		Debug.Log("Attempting to export weapon...");
 
+		//The code reads the same on every machine: numbers are written as in the invariant culture
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string message =
 		  damage + "|"
 		+ damageRange + "|"
@@ -334,6 +338,7 @@ public class CustomWeaponCreation : MonoBehaviour
         + startLifeTimeOnHit.ToString() + "|"
         + startLifeTimeOnStick.ToString() + "|"
         + explodeOnExpire.ToString() + "|";
+        CultureInfo.CurrentCulture = culture;
 
         Debug.Log("Weapon Code: " + message);
 		weaponCodeBox.GetComponent<TMP_InputField>().text = message;
@@ -365,7 +370,7 @@ public class CustomWeaponCreation : MonoBehaviour
 			{
 				try
 				{
-					convertedVar = float.Parse(currentValue);
+					convertedVar = float.Parse(currentValue.Replace(',', '.'), CultureInfo.InvariantCulture);
 
 					if (currentInput == 1)
 					{
@@ -494,12 +499,11 @@ public class CustomWeaponCreation : MonoBehaviour
 				}
 				catch
 				{
-					if (currentValue == "True" || currentValue == "False")
+					if (!bool.TryParse(currentValue, out boolVar))
 					{
-						boolVar = bool.Parse(currentValue);
+						Debug.LogError("Unable to apply variable " + currentInput + " to a non integer value (" + currentValue + ")");
 					}
-
-					if (currentInput == 12)
+					else if (currentInput == 12)
 					{
 						onHitInstantiateInput.GetComponent<Toggle>().isOn = boolVar;
 					}

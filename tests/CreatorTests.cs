@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using TMPro;
@@ -42,16 +43,20 @@ public class CreatorTests : Scene
 	[Fact]
 	public void TheExportedCodeImportsBackAndAMalformedFieldIsSkipped()
 	{
-		(Field<Slider>("damageInput").value, Field<Toggle>("guidedInput").isOn, Field<Slider>("lifeTimeInput").value) = (40, true, 2.5f);
+		// Exported where numbers read "−2,5" and imported where "." groups thousands.
+		(Field<Slider>("damageInput").value, Field<Toggle>("guidedInput").isOn, Field<Slider>("lifeTimeInput").value) = (40, true, -2.5f);
 		Creator.UpdateWeapon();
+		CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
 		Creator.ExportWeapon();
 		string code = Field<TMP_InputField>("weaponCodeBox").text;
 		Assert.StartsWith("40|0|100|1|0|1|2|1|0|1|0|False|False|0|False|False|False|False|0|0|False|False|False|False|False|True|False|0|100|", code);
 		Assert.Equal(53, code.Count(c => c == '|'));
 
 		(Field<Slider>("damageInput").value, Field<Toggle>("guidedInput").isOn, Field<Slider>("lifeTimeInput").value) = (1, false, 0);
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Creator.ImportWeapon("");
-		Assert.Equal((40f, true, 2.5f), (Field<Slider>("damageInput").value, Field<Toggle>("guidedInput").isOn, Field<Slider>("lifeTimeInput").value));
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Assert.Equal((40f, true, -2.5f), (Field<Slider>("damageInput").value, Field<Toggle>("guidedInput").isOn, Field<Slider>("lifeTimeInput").value));
 
 		Creator.ImportWeapon("x|55|");
 		Assert.Contains("Error: Unable to apply variable 1 to a non integer value (x)", Debug.logs);
@@ -92,13 +97,13 @@ public class CreatorTests : Scene
 		Engine.Run(30);
 		Assert.Equal(467, enemy.healthCurrent);
 
-		// Split into the creator's number of the shooter's projectiles; the shell and its explosion go.
+		// Split into the creator's number of the shooter's projectiles, which keep their own values; the shell and its explosion go.
 		(Field<Toggle>("proximityExplodeInput").isOn, Field<Toggle>("onExplodeSplitInput").isOn) = (false, true);
 		Creator.UpdateWeapon();
 		Reload();
 		Fire(70);
 		RunUntil(() => All<WeaponBasic>().Length > 1);
-		Engine.Run(10);
-		Assert.Equal(Enumerable.Repeat(("Cannon(Clone)", player.gameObject), 3), All<WeaponBasic>().Select(w => (w.name, w.parentTank)));
+		Engine.Run(4);
+		Assert.Equal(Enumerable.Repeat(("Cannon(Clone)", player.gameObject, 60), 3), All<WeaponBasic>().Select(w => (w.name, w.parentTank, w.damage)));
 	}
 }

@@ -61,5 +61,10 @@ public class DeathTests : Scene
 
 		BarrelRotation barrel = player.barrelObject.GetComponent<BarrelRotation>();
 		Assert.True(barrel.isDead && !barrel.isAiming && player.cameraThirdPerson.activeSelf);
+
+		// The mouse still turns the camera, and the aim direction with it.
+		Input.SetAxis("Mouse X", 2);
+		Engine.Run(1);
+		Assert.Equal(350, player.aimCameraDirection.transform.eulerAngles.z, 1);
 	}
 }

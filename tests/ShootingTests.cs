@@ -43,12 +43,15 @@ public class ShootingTests : Scene
 	{
 		GameControl.WeaponList[2].GetComponent<WeaponBasic>().volleyCount = 2;
 		Gun.weapon = 2;
+		// The last round: the selection moves on to the Custom Weapon at once, the volleys and their shells stay Scatter.
+		player.GetComponent<Inventory>().WeaponCount = new[] { 0, -1, 1 };
 		Reload();
 		Fire(70);
 		Assert.Equal(5, All<WeaponBasic>().Length);
 		Assert.Equal(5, All<WeaponBasic>().Select(w => w.transform.forward.x).Distinct().Count());
 		Engine.Run(1);
-		Assert.Equal(10, All<WeaponBasic>().Length);
+		Assert.Equal(1, Gun.weapon);
+		Assert.Equal(Enumerable.Repeat(("Scatter(Clone)", 15), 10), All<WeaponBasic>().Select(w => (w.name, w.damage)));
 	}
 
 	[Fact]

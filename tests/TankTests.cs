@@ -69,6 +69,6 @@ public class TankTests : Scene
 		Assert.False(tank.barrelObject.GetComponent<BarrelRotation>().isThereTurret);
 		Assert.Null(tank.turretObject);
 		foreach (string gone in new[] { "Wheels - Tracked", "Armor - Medium", "Armor - Heavy", "Girder - L", "Turret - Closed" }) Assert.Null(tank.transform.Find(gone));
-		Assert.Equal(12, tank.partList.Count(p => p != null));
+		Assert.Equal(12, tank.partList.Count);
 	}
 }

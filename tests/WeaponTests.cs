@@ -72,6 +72,37 @@ public class WeaponTests : Scene
 		Assert.All(All<WeaponBasic>(), w => Assert.Equal(player.gameObject, w.parentTank));
 	}
 
+	[Theory]
+	[InlineData(nameof(WeaponBasic.onHitSplit), 3, 260)]
+	[InlineData(nameof(WeaponBasic.onExplodeSplit), 0, 440)]
+	public void ASplitShotThatExplodesWithoutBouncingSplitsAndGoes(string behaviour, int split, int health)
+	{
+		Initialization enemy = Tank(new Vector3(0, 0.5f, 10));
+		WeaponBasic shot = Shot(new Vector3(0, 0.6f, 7), Vector3.forward * 30);
+		typeof(WeaponBasic).GetField(behaviour).SetValue(shot, true);
+		shot.splitNumber = split;
+		shot.splitObjects.Add(GameControl.WeaponList[0]);
+		Engine.Run(30);
+		Assert.True(shot == null);
+		Assert.Equal(health, enemy.healthCurrent);
+	}
+
+	[Fact]
+	public void AShotExplodesOnBounceWhenSetAndOnceNoBouncesAreLeft()
+	{
+		Initialization enemy = Tank(new Vector3(0, 0.5f, 10)), other = Tank(new Vector3(10, 0.5f, 10));
+		WeaponBasic shot = Shot(new Vector3(0, 0.6f, 7), Vector3.forward * 30), spent = Shot(new Vector3(10, 0.6f, 7), Vector3.forward * 30);
+		(shot.onHitBounce, shot.explodeOnBounce, shot.bounceNumber, shot.bounceDamageBoost) = (true, true, 1, 5);
+		(spent.onHitBounce, spent.bounceNumber) = (true, 0);
+		Engine.Run(8);
+		Assert.Equal((440, 440), (enemy.healthCurrent, other.healthCurrent));
+		Assert.False(shot == null);
+		Engine.Run(5);
+		Assert.Equal((0, 65), (shot.bounceNumber, shot.damage));
+		RunUntil(() => shot == null);
+		Assert.True(shot == null);
+	}
+
 	[Fact]
 	public void AtTheApexTheShotStopsOrExplodes()
 	{
@@ -121,12 +152,15 @@ public class WeaponTests : Scene
 	}
 
 	[Fact]
-	public void AProximityShotExplodesNearAnEnemyWithoutTouchingIt()
+	public void AProximityShotExplodesOnceNearEnemiesWithoutTouchingThem()
 	{
-		Initialization enemy = Tank(new Vector3(0, 0.5f, 10));
-		Shot(new Vector3(2, 2.5f, 0), Vector3.forward * 20).proximityExplode = true;
-		Engine.Run(30);
-		Assert.Equal(440, enemy.healthCurrent);
+		Initialization enemy = Tank(new Vector3(0, 0.5f, 10)), other = Tank(new Vector3(4, 0.5f, 10));
+		WeaponBasic shot = Shot(new Vector3(2, 2.5f, 0), Vector3.forward * 20);
+		shot.proximityExplode = true;
+		RunUntil(() => enemy.healthCurrent < 500);
+		Engine.Run(1);
+		Assert.Equal((440, 440), (enemy.healthCurrent, other.healthCurrent));
+		Assert.Single(shot.transform.Cast<Transform>());
 	}
 
 	[Theory]

@@ -35,7 +35,7 @@ public class TurretRotation : MonoBehaviour
 			turretAngle += sensitivity * Input.GetAxis("Mouse X");
 			phantomTurret.transform.localRotation = Quaternion.Euler(0, -turretAngle, 0);
 
-			tank.aimCameraDirection.transform.rotation = Quaternion.Euler(0, 0, phantomTurret.transform.localRotation.z - 90);
+			tank.aimCameraDirection.transform.rotation = Quaternion.Euler(0, 0, -phantomTurret.transform.localEulerAngles.y);
 			
 			if (!isDead)
 			{

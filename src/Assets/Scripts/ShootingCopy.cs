@@ -156,6 +156,9 @@ public class Shooting : MonoBehaviour
         
     IEnumerator ShootProjectiles()
     {
+        //Every volley fires the weapon that was fired, even when the selection moves on meanwhile
+        int weapon = this.weapon;
+        GameObject projectile = this.projectile;
         tank.reloadTime = tank.reloadSpeed;
         tank.isCurrentlyShooting = true;
 
@@ -212,11 +215,11 @@ public class Shooting : MonoBehaviour
                 }
             }
 
-            if (j < volleyCount && GameControl.WeaponList[weapon].name == "Custom Weapon")
+            if (j < volleyCount - 1 && GameControl.WeaponList[weapon].name == "Custom Weapon")
             {
                 yield return new WaitForSeconds(GetComponent<CustomWeaponCreation>().volleyDelay);
             }
-            else if (j < volleyCount)
+            else if (j < volleyCount - 1)
             {
                 yield return new WaitForSeconds(projectilePhysical.GetComponent<WeaponBasic>().volleyDelay);
             }

@@ -260,10 +260,13 @@ public class Initialization : MonoBehaviour
         if (armorLevel != ArmorParts.heavy)
         {
             Destroy(transform.Find("Armor - Heavy").gameObject);
-            partList.Add(transform.Find("Armor - Medium").Find("Armor - Back").gameObject);
-            partList.Add(transform.Find("Armor - Medium").Find("Armor - Front").gameObject);
-            partList.Add(transform.Find("Armor - Medium").Find("Armor - Left").gameObject);
-            partList.Add(transform.Find("Armor - Medium").Find("Armor - Right").gameObject);
+            if (armorLevel == ArmorParts.medium)
+            {
+                partList.Add(transform.Find("Armor - Medium").Find("Armor - Back").gameObject);
+                partList.Add(transform.Find("Armor - Medium").Find("Armor - Front").gameObject);
+                partList.Add(transform.Find("Armor - Medium").Find("Armor - Left").gameObject);
+                partList.Add(transform.Find("Armor - Medium").Find("Armor - Right").gameObject);
+            }
         }
         if (armorLevel == ArmorParts.heavy && turret != TurretParts.none)
         {

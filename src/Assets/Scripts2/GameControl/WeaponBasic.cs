@@ -137,7 +137,7 @@ public class WeaponBasic : MonoBehaviour
 
     void Explode()
     {
-        if (onHitBounce && bounceNumber > 0)
+        if (onHitBounce && bounceNumber > 0 && !explodeOnBounce)
         {
             bounceNumber -= 1;
             damage += bounceDamageBoost;
@@ -153,11 +153,17 @@ public class WeaponBasic : MonoBehaviour
             }
         }
 
-        else if (!onHitBounce || explodeOnBounce)
+        else
         {
             if (onHitInstantiate)
             {
                 Instantiate(instantiateObject, transform).transform.parent = null;
+            }
+
+            //An on hit split that no bounce has made yet happens on this hit
+            if (onHitSplit && waitSplit)
+            {
+                Split(splitObjects, splitNumber);
             }
 
             if (teleportSelfToHit)
@@ -171,7 +177,8 @@ public class WeaponBasic : MonoBehaviour
             explosion.transform.parent = transform;
             explosion.transform.position = transform.position;
             explosion.GetComponent<Renderer>().material = explosionColor;
-            explosionSize += Random.Range(0, explosionSizeVariance);
+            float sizeVariance = Random.Range(0, explosionSizeVariance);
+            explosionSize += sizeVariance;
             explosion.transform.localScale = new Vector3(explosionSize, explosionSize, explosionSize);
 
             Collider[] overlappingColliders = Physics.OverlapSphere(transform.position, explosionSize);
@@ -210,6 +217,7 @@ public class WeaponBasic : MonoBehaviour
                     }
                 }
             }
+            explosionSize -= sizeVariance;
 
             StartCoroutine("ExplosionDelay", explosion);
         }
@@ -288,8 +296,8 @@ public class WeaponBasic : MonoBehaviour
             instantiatedObject.transform.SetParent(null);
             instantiatedObject.transform.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
             instantiatedObject.transform.GetComponent<Rigidbody>().AddForce(instantiatedObject.transform.forward * (speed / 2), ForceMode.VelocityChange);
-            waitSplit = false;
         }
+        waitSplit = false;
     }
 
     private void FixedUpdate()
@@ -332,6 +340,11 @@ public class WeaponBasic : MonoBehaviour
             //Tracking - Locks to closest player
             if (tracking)
             {
+                //A destroyed target frees the lock for the next closest
+                if (trackingTarget == null)
+                {
+                    trackingMinDistance = 999999;
+                }
                 foreach (Initialization Tank in GameControl.tankList)
                 {
                     if (Tank != null)
@@ -398,7 +411,9 @@ public class WeaponBasic : MonoBehaviour
             {
                 if (overlappingColliders[i].transform.root != parentTank.transform && overlappingColliders[i].transform.name == "Tonk")
                 {
+                    proximityExplode = false;
                     Explode();
+                    break;
                 }
             }
         }
@@ -516,7 +531,7 @@ public class WeaponBasic : MonoBehaviour
     private void Start()
     {
         //Custom Weapon Creation
-        if (GameControl.WeaponList[parentTank.GetComponent<Shooting>().weapon].name == "Custom Weapon")
+        if (weaponName == "Custom Weapon")
         {
             CustomWeaponCreation customWeaponCreation = parentTank.GetComponent<CustomWeaponCreation>();
 
