@@ -311,7 +311,7 @@ public class Movement : MonoBehaviour
     }
 
     //destroys wheel colliders mainly for wheel damage
-    public void DestoryWheels()
+    public void DestroyWheels()
     {
         if (tank.tracks != Initialization.TrackParts.wheels)
         {

@@ -206,9 +206,9 @@ public class WeaponBasic : MonoBehaviour
                         {
                             if (shockColliders[j].transform.root.name == "Tonk" && nearbyLimit != 0)
                             {
-                                Initialization component2 = shockColliders[j].transform.root.GetComponent<Initialization>();
+                                Initialization shockedTank = shockColliders[j].transform.root.GetComponent<Initialization>();
 
-                                if (!component2.isFriendly || component2.gameObject == parentTank)
+                                if (!shockedTank.isFriendly || shockedTank.gameObject == parentTank)
                                 {
                                     ExplosionDamage(shockColliders[j], true);
                                 }

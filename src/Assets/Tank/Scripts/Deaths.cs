@@ -71,7 +71,7 @@ public class Deaths : MonoBehaviour
 
             tank.GetComponent<Rigidbody>().mass = 750;
             tank.isDead = true;
-            tank.GetComponent<Movement>().DestoryWheels();
+            tank.GetComponent<Movement>().DestroyWheels();
             transform.GetComponent<Movement>().enabled = false;
             transform.GetComponent<Shooting>().enabled = false;
             if (tank.turret != Initialization.TurretParts.none)
