@@ -50,7 +50,7 @@ public class UIController : MonoBehaviour
 		if (tank.isPlayer)
 		{
 			tank.healthText.GetComponent<TextMeshProUGUI>().text = tank.healthCurrent + "/" + tank.healthMax;
-			tank.healthBar.transform.localPosition = new Vector3(-284.5f + Mathf.Clamp(284.5f * ((float)tank.healthCurrent / (float)tank.healthMax), 0, 284.5f), 0, 0);
+			tank.healthBar.transform.localPosition = new Vector3(-284.5f + Mathf.Clamp(284.5f * ((float)tank.healthCurrent / tank.healthMax), 0, 284.5f), 0, 0);
 
 			tank.armorText.GetComponent<TextMeshProUGUI>().text = tank.armor + " ~ " + (tank.armorBlock * 100) + "%";
 			if (tank.armor == 0 || tank.armorBlock == 0)
@@ -106,7 +106,7 @@ public class UIController : MonoBehaviour
 			if (!tank.isDead)
 			{
 				tank.healthDisplayText.GetComponent<TextMeshPro>().text = tank.healthCurrent + "/" + tank.healthMax;
-				tank.healthDisplayBar.transform.localPosition = new Vector3(5f - Mathf.Clamp(5f * ((float)tank.healthCurrent / (float)tank.healthMax), 0, 5f), 0, 0);
+				tank.healthDisplayBar.transform.localPosition = new Vector3(5f - Mathf.Clamp(5f * ((float)tank.healthCurrent / tank.healthMax), 0, 5f), 0, 0);
 
 				tank.armorDisplayText.GetComponent<TextMeshPro>().text = tank.armor + " ~ " + (tank.armorBlock * 100) + "%";
 				if (tank.armor == 0 || tank.armorBlock == 0)

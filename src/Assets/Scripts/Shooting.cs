@@ -127,7 +127,7 @@ public class Shooting : MonoBehaviour
         //muzzle flash unless suppressed
         if (tank.barrel != Initialization.BarrelParts.suppressed)
         {
-            muzzleFlash.transform.Rotate(0, 0, (float)UnityEngine.Random.Range(15, 345));
+            muzzleFlash.transform.Rotate(0, 0, UnityEngine.Random.Range(15, 345));
             muzzleFlash.GetComponent<MeshRenderer>().enabled = true;
         }
 

@@ -186,7 +186,6 @@ public class BarrelRotation : MonoBehaviour
             {
                 ScopeOut();
                 sensitivityCurrent = sensitivity;
-                sensitivityCurrent = sensitivity;
             }
         }
         else if (!tank.isPlayer)
